@@ -20,7 +20,7 @@ public class EnemyLevel : MonoBehaviour
 		if (!_enemyLevel)
 		{
 			// With no asset assigned, the asset at Resources/EnemyLevels/Level 1 is used.
-			_enemyLevel = Resources.Load("EnemyLevels\\Level 1") as Enemy;
+			_enemyLevel = Resources.Load("EnemyLevels/Level 1") as Enemy;
 		}
 
 		vAI = GetComponent<v_AIController>();
@@ -38,6 +38,8 @@ public class EnemyLevel : MonoBehaviour
 				vAI.maxHealth = (int)_enemyLevel.maxHealth;
 			}
 			vAI.healthRecovery = _enemyLevel.healthRecovery;
+			vAI.maxStamina = _enemyLevel.maxStamina;
+			vAI.staminaRecovery = _enemyLevel.staminaRecovery;
 
 			vAI.fieldOfView = _enemyLevel.fieldOfView;
 			vAI.maxDetectDistance = _enemyLevel.maxDetectDistance;

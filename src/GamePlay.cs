@@ -143,6 +143,11 @@ public class GamePlay : MonoBehaviour
 
 		_enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		_totalEneimes = _enemies.Length;
+		// Each enemy's death is counted once towards completing the level.
+		for (int i = 0; i < _enemies.Length; i++)
+		{
+			_enemies[i].GetComponent<Invector.vCharacterController.AI.v_AIController>().onDead.AddListener(() => _countEnemies++);
+		}
 
 		StartCoroutine(StartLevel(1f));
 	}

@@ -52,9 +52,8 @@ public class GameStart : MonoBehaviour
 
     void Update()
     {
-        // GetKey stays true while the key is held, so Exit runs every frame until release and
-        // starts one coroutine each time.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only in the frame the key goes down, so holding it opens Exit once.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Exit();
         }

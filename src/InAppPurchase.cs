@@ -70,10 +70,14 @@ public class InAppPurchase : MonoBehaviour
         PlayerPrefs.SetInt(InApp.swords[0].name, 1);
         PlayerPrefs.SetInt(InApp.shields[0].name, 1);
 
-        // Subscribes on every Start without a matching unsubscribe, so the handler is tied to this
-        // instance's lifetime.
+        // Subscribes on every Start; OnDestroy unsubscribes, so only the shop on screen is paid.
         ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoCompleted;
         ConsoliAds.Instance.LoadRewarded(3);
+    }
+
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoCompleted;
     }
 
     void Update()
@@ -110,15 +114,15 @@ public class InAppPurchase : MonoBehaviour
         PlaySound();
         selectedOutfit = outfitIndex;
         selectedplayer = InApp.outfits[selectedOutfit].playerId;
-        // Renderer is taken from the model for the chosen outfit, since several outfits can share
-        // one player model.
-        outfitMeshRenderer = Players[selectedplayer].GetComponentInChildren<SkinnedMeshRenderer>();
 
         for (int i = 0; i < Players.Length; i++)
         {
             Players[i].SetActive(false);
         }
         Players[selectedplayer].SetActive(true);
+        // Renderer is taken from the model for the chosen outfit, since several outfits can share
+        // one player model; only once it is active can GetComponentInChildren find it.
+        outfitMeshRenderer = Players[selectedplayer].GetComponentInChildren<SkinnedMeshRenderer>();
         // Reapplies the current sword and shield because the newly shown model has its own weapon
         // objects.
         ChangeShield(shieldIndex);

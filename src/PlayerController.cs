@@ -51,18 +51,18 @@ public class PlayerController : MonoBehaviour
         anim = GetComponent<Animator>();
 
         
-        // All three unlock flags set the same Atk4 animator parameter.
+        // Each unlock flag sets its own animator parameter.
         if(PlayerPrefs.GetInt("Atk4") > 0)
         {
             anim.SetBool("Atk4", true);
         }
         if (PlayerPrefs.GetInt("Atk5") > 0)
         {
-            anim.SetBool("Atk4", true);
+            anim.SetBool("Atk5", true);
         }
         if (PlayerPrefs.GetInt("Atk6") > 0)
         {
-            anim.SetBool("Atk4", true);
+            anim.SetBool("Atk6", true);
         }
 
         swords[GlobalValue.SwordIndex].SetActive(true);
