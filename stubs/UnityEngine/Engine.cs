@@ -44,6 +44,8 @@ namespace UnityEngine
 			}
 		}
 
+		public static void Load(string name) => Load(Array.FindIndex(scenes, s => s.name == name));
+
 		// The scene's objects are built first; Awake and OnEnable follow once the whole scene exists.
 		public static void Load(int index)
 		{
