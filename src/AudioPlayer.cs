@@ -30,8 +30,9 @@ namespace BeatEmUpTemplate
 		public void playSFXAtPosition(string name, Vector3 position, Transform parent)
 		{
 			AudioItem item = System.Array.Find(AudioList, a => a.name == name);
-			// A repeated call within MinTimeBetweenCall of the last one is skipped.
-			if (item == null || Time.time - item.lastTimePlayed < item.MinTimeBetweenCall)
+			// A repeated call within MinTimeBetweenCall of the last one is skipped; an item not
+			// played yet has no last time.
+			if (item == null || item.lastTimePlayed > 0 && Time.time - item.lastTimePlayed < item.MinTimeBetweenCall)
 				return;
 			item.lastTimePlayed = Time.time;
 
