@@ -202,7 +202,7 @@ public static class Scenes
 		GameObject camera = Common();
 		Add<BlurOptimized>(camera).enabled = false;
 		SmoothFollow follow = Add<SmoothFollow>(camera);
-		Add<CameraShake>(camera);
+		Add<CameraShake>(Obj("Lens", camera));
 
 		GamePlay play = Add<GamePlay>(Obj("GamePlay"));
 		play._sceneType = sceneType;

@@ -66,12 +66,8 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
+			StartNew();
 			List<MonoBehaviour> behaviours = objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-			foreach (MonoBehaviour b in behaviours.Where(b => Running(b) && !b.started))
-			{
-				b.started = true;
-				Send(b, "Start");
-			}
 			foreach (MonoBehaviour b in behaviours.Where(b => Running(b) && b.started))
 				Send(b, "Update");
 			foreach (MonoBehaviour b in behaviours.Where(b => !b.destroyed))
@@ -97,6 +93,16 @@ namespace UnityEngine
 			}
 		}
 
+		// Start runs once, before a behaviour's first Update or the first input it gets.
+		static void StartNew()
+		{
+			foreach (MonoBehaviour b in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => Running(b) && !b.started).ToList())
+			{
+				b.started = true;
+				Send(b, "Start");
+			}
+		}
+
 		public static void Wait(float seconds)
 		{
 			for (int i = 0; i < Math.Round(seconds / frameTime) && !quit; i++)
@@ -109,6 +115,7 @@ namespace UnityEngine
 		// Selects and presses an active, interactable button, as a tap on it would.
 		public static bool Click(string objectName)
 		{
+			StartNew();
 			GameObject target = GameObject.Find(objectName);
 			UI.Button button = target ? target.GetComponent<UI.Button>() : null;
 			if (!button || !button.interactable || !button.enabled)
