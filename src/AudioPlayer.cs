@@ -43,7 +43,7 @@ namespace BeatEmUpTemplate
 				GameObject sound = new GameObject(name);
 				sound.transform.SetParent(parent);
 				sound.transform.position = position;
-				PlayOn(sound, clip, volume, true);
+				PlayOn(sound, clip, volume);
 			}
 			else
 			{
@@ -60,17 +60,20 @@ namespace BeatEmUpTemplate
 			GameObject music = GameObject.Find("Music");
 			if (!music)
 				music = new GameObject("Music");
-			PlayOn(music, item.clip[Random.Range(0, item.clip.Length)], item.volume * settings.MusicVolume, true);
+			PlayOn(music, item.clip[Random.Range(0, item.clip.Length)], item.volume * settings.MusicVolume);
 		}
 
-		void PlayOn(GameObject target, AudioClip clip, float volume, bool loop)
+		/// <summary>
+		/// Plays the clip looped on the object's own audio source.
+		/// </summary>
+		void PlayOn(GameObject target, AudioClip clip, float volume)
 		{
 			AudioSource source = target.GetComponent<AudioSource>();
 			if (!source)
 				source = target.AddComponent<AudioSource>();
 			source.clip = clip;
 			source.volume = volume;
-			source.loop = loop;
+			source.loop = true;
 			source.Play();
 		}
 	}

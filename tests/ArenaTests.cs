@@ -102,7 +102,8 @@ public class ArenaTests : GameTest
 		Assert.Equal(GlobalValue.TotalCoins.ToString(), TextOf("Coins"));
 		Assert.Equal("0", TextOf("SkillPoints"));
 		Assert.Equal(1, Logged("Analytics: level_up level=1"));
-		Do("click NextLevel");
+		Do("click Rate", "click NextLevel");
+		Assert.Equal(1, Logged("Open URL: https://play.google.com/store/apps/details?id=com.example.arenagame"));
 		Assert.True(Shown("LoadingCanvas"));
 		Assert.Equal(1, Logged("Ads: interstitial 1"));
 		Do("wait 4.8");
