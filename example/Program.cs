@@ -68,8 +68,8 @@ public static class Program
 		{
 			System.Type type = on as System.Type ?? on.GetType();
 			object instance = on is System.Type ? null : on;
-			MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == args.Length);
-			FieldInfo field = type.GetField(member, Members);
+			MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == member && m.GetParameters().Length == args.Length && (m.IsStatic || instance != null));
+			FieldInfo field = type.GetFields(Members).FirstOrDefault(f => f.Name == member && (f.IsStatic || instance != null));
 			if (method != null)
 				Engine.Guard(() => method.Invoke(instance, method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray()));
 			else if (field != null && args.Length == 1)
@@ -125,7 +125,10 @@ public static class Program
 	static string Describe(Component c) => c switch
 	{
 		Text text => text.enabled ? $"\"{text.text}\"" : null,
-		Image image => image.sprite || image.fillAmount < 1 ? $"[image{(image.sprite ? " " + image.sprite.name : "")} fill {image.fillAmount:0.##}]" : null,
+		Image image => image.sprite || image.fillAmount < 1 || image.color.a < 1
+			? $"[image{(image.sprite ? " " + image.sprite.name : "")} fill {image.fillAmount:0.##} alpha {image.color.a:0.##}{(image.enabled ? "" : " off")}]" : null,
+		Camera camera => $"[camera at {camera.transform.position}]",
+		CameraShake shake => $"[shake {shake.shakeDuration:0.##} offset {shake.transform.localPosition}]",
 		Button button => button.interactable ? "[button]" : "[button disabled]",
 		Slider slider => $"[slider {slider.value:0.##}]",
 		InputField field => $"[input \"{field.text}\"]",
