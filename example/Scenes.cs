@@ -51,10 +51,9 @@ public static class Scenes
 	{
 		GameObject g = Obj(name, parent, active, typeof(RectTransform));
 		Add<Image>(g);
+		Button button = Add<Button>(g);
 		if (onClick != null)
-			Add<Button>(g).onClick.AddListener(onClick);
-		else
-			Add<Button>(g);
+			button.onClick.AddListener(onClick);
 		return g;
 	}
 
@@ -280,11 +279,8 @@ public static class Scenes
 			Add<v_AIController>(enemy);
 			Add<Collider>(enemy);
 			Add<Animator>(enemy);
-			if (number % 2 == 0 || number % 5 == 0)
-				Add<EnemyLevel>(enemy)._enemyLevel = new Enemy { name = "Level " + number, Level = number, maxHealth = 80 + 20 * number,
-					maxHealthHard = 120 + 30 * number, maxStamina = 100 + 5 * number, chanceToBlockAttack = 0.02f * number };
-			else
-				Add<EnemyLevel>(enemy);
+			Add<EnemyLevel>(enemy)._enemyLevel = number % 2 == 1 && number % 5 != 0 ? null : new Enemy { name = "Level " + number, Level = number,
+				maxHealth = 80 + 20 * number, maxHealthHard = 120 + 30 * number, maxStamina = 100 + 5 * number, chanceToBlockAttack = 0.02f * number };
 			Engine.Prefab(enemy);
 			GameObject spawner = Obj("Spawner " + i, level);
 			spawner.transform.localPosition = new Vector3(2 * i, 0, 6);

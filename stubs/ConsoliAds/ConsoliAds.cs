@@ -21,8 +21,9 @@ public class ConsoliAds
 
 	public void ShowRewardedVideo(int place)
 	{
-		Engine.Print("Ads: rewarded video " + place + (loadedRewarded.Contains(place) ? "" : " not loaded"));
-		if (loadedRewarded.Remove(place))
+		bool loaded = loadedRewarded.Remove(place);
+		Engine.Print("Ads: rewarded video " + place + (loaded ? "" : " not loaded"));
+		if (loaded)
 			onRewardedVideoAdCompletedEvent?.Invoke();
 	}
 }

@@ -82,8 +82,8 @@ namespace UnityEngine
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() != null)
-					return t.gameObject.GetComponent<T>();
+				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T found)
+					return found;
 			return default;
 		}
 
