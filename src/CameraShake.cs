@@ -18,12 +18,12 @@ public class CameraShake : MonoBehaviour
 		{
 			camTransform = GetComponent(typeof(Transform)) as Transform;
 		}
+		// Read once, so every shake offsets from and returns to the same place.
+		originalPos = camTransform.localPosition;
 	}
 
 	void Update()
 	{
-		originalPos = camTransform.localPosition;
-
 		if (shakeDuration > 0)
 		{
 			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;

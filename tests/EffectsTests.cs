@@ -31,13 +31,12 @@ public class EffectsTests : GameTest
 		Vector3 camera = Find("Camera").transform.position;
 		Assert.Equal(-10f, camera.z, 1);
 		Assert.InRange(camera.y, 4f, 5f);
+		Vector3 rest = Find("Lens").transform.localPosition;
 		Do("call Lens.shakeDuration 0.5");
-		Assert.NotEqual(0f, Find("Lens").transform.localPosition.magnitude);
+		Assert.NotEqual(rest, Find("Lens").transform.localPosition);
 		Do("wait 0.6");
-		Vector3 still = Find("Lens").transform.localPosition;
-		Do("wait 0.1");
 		Assert.Equal(0f, Get<CameraShake>("Lens").shakeDuration);
-		Assert.Equal(still, Find("Lens").transform.localPosition);
+		Assert.Equal(rest, Find("Lens").transform.localPosition);
 	}
 
 	[Fact]
