@@ -20,9 +20,8 @@ public class HUDController : MonoBehaviour
     void Update()
     {
         //Showing the percentage of their health and stamina in the bars
-        healthSlider.fillAmount = Mathf.Lerp(healthSlider.fillAmount, cntrl.currentHealth / cntrl.maxHealth, 1 * Time.fixedDeltaTime);
-        // Each frame closes a fixedDeltaTime share of the gap: 0.02 moves a bar from 1 toward 0.5
-        // to 0.99.
-        staminaSlider.fillAmount = Mathf.Lerp(staminaSlider.fillAmount, cntrl.currentStamina / cntrl.maxStamina, 1 * Time.fixedDeltaTime);
+        healthSlider.fillAmount = Mathf.Lerp(healthSlider.fillAmount, cntrl.currentHealth / cntrl.maxHealth, 1 * Time.deltaTime);
+        // Each frame closes a deltaTime share of the gap: 0.02 moves a bar from 1 toward 0.5 to 0.99.
+        staminaSlider.fillAmount = Mathf.Lerp(staminaSlider.fillAmount, cntrl.currentStamina / cntrl.maxStamina, 1 * Time.deltaTime);
     }
 }
