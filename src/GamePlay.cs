@@ -329,8 +329,9 @@ public class GamePlay : MonoBehaviour
 		else if (levelNo > 10)
 		{
 			PlayerPrefs.SetInt("Atk5", 1);
-			// Marks the scene at the next build index under its own name as unlocked.
-			PlayerPrefs.SetInt(SceneManager.GetSceneByBuildIndex(SceneManager.GetActiveScene().buildIndex + 1).name, 1);
+			// Marks the scene at the next build index under its own name as unlocked. That scene is not
+			// loaded, so its name comes from its path in the build settings.
+			PlayerPrefs.SetInt(System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(SceneManager.GetActiveScene().buildIndex + 1)), 1);
 		}
 		else if (levelNo > 5)
 		{

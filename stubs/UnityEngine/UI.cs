@@ -101,8 +101,15 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) => LoadScene(System.Array.FindIndex(Engine.scenes, s => s.name == sceneName));
 		public static Scene GetActiveScene() => GetSceneByBuildIndex(Engine.activeScene);
 
-		// A build index past the last scene gives a scene without a name.
+		// Only the loaded scene is found; another build index gives an invalid scene without a name.
 		public static Scene GetSceneByBuildIndex(int buildIndex)
-			=> new Scene { name = buildIndex < Engine.scenes.Length ? Engine.scenes[buildIndex].name : "", buildIndex = buildIndex };
+			=> new Scene { name = buildIndex == Engine.activeScene ? Engine.scenes[buildIndex].name : "", buildIndex = buildIndex };
+	}
+
+	public static class SceneUtility
+	{
+		// The path the build settings list at that index, loaded or not; "" past the last scene.
+		public static string GetScenePathByBuildIndex(int buildIndex)
+			=> buildIndex < Engine.scenes.Length ? "Assets/Scenes/" + Engine.scenes[buildIndex].name + ".unity" : "";
 	}
 }
