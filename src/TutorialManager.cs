@@ -40,7 +40,8 @@ public class TutorialManager : MonoBehaviour
 	public void Next()
 	{
 
-		if(tutorial [_counter].finishBtn)
+		// The last step finishes the tutorial too, as no step follows it.
+		if(tutorial [_counter].finishBtn || _counter == tutorial.Length - 1)
 		{
 			Finish ();
 			return;

@@ -29,4 +29,14 @@ public class TutorialTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
 		Assert.Equal("InApp", Scene);
 	}
+
+	[Fact]
+	public void NextOnALastStepWithoutFinishButtonFinishes()
+	{
+		Open("Tutorial");
+		Get<TutorialManager>("Canvas").tutorial[2].finishBtn = false;
+		Do("wait 1.2", "call Canvas.Next", "call Canvas.Next", "call Canvas.Next");
+		Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
+		Assert.Equal("InApp", Scene);
+	}
 }
