@@ -147,7 +147,7 @@ public class TutorialManager : MonoBehaviour
 	public IEnumerator Instructions(string[] tips)
 	{
 		int countIns = 0;
-		if (tips[countIns]!= null) 
+		if (tips.Length > 0 && tips[countIns]!= null) 
 		{
 			pnlIns.SetActive (true);
 		
