@@ -302,7 +302,6 @@ public class GamePlay : MonoBehaviour
 		cnvsLoading.SetActive(true);
 
 		Invoke("MarkLevelCompleted", 4.75f);
-		firebase.f_base.AnalyticsLevelUp();
 	}
 
 	public void InvokeLevelUp()
