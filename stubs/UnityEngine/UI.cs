@@ -99,11 +99,7 @@ namespace UnityEngine.SceneManagement
 	{
 		public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = sceneBuildIndex;
 		public static void LoadScene(string sceneName) => LoadScene(System.Array.FindIndex(Engine.scenes, s => s.name == sceneName));
-		public static Scene GetActiveScene() => GetSceneByBuildIndex(Engine.activeScene);
-
-		// Only the loaded scene is found; another build index gives an invalid scene without a name.
-		public static Scene GetSceneByBuildIndex(int buildIndex)
-			=> new Scene { name = buildIndex == Engine.activeScene ? Engine.scenes[buildIndex].name : "", buildIndex = buildIndex };
+		public static Scene GetActiveScene() => new Scene { name = Engine.scenes[Engine.activeScene].name, buildIndex = Engine.activeScene };
 	}
 
 	public static class SceneUtility
