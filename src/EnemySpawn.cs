@@ -23,7 +23,7 @@ public class EnemySpawn : MonoBehaviour
 		{
 			// The enemy is created in Awake, so it already exists when GamePlay.Start looks for
 			// Enemy-tagged objects.
-			t = Instantiate(_enemyPrefab, spawnPoint.position, spawnPoint.rotation) as GameObject;
+			t = Instantiate(_enemyPrefab, spawnPoint.position, spawnPoint.rotation);
 		}
 	}
 
