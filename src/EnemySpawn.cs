@@ -8,7 +8,7 @@ public class EnemySpawn : MonoBehaviour
 	public static EnemySpawn ins;
 	public GameObject _enemyPrefab;
 	public Transform spawnPoint;
-	GameObject t;
+	GameObject enemy;
 
 	void Awake()
 	{
@@ -23,23 +23,23 @@ public class EnemySpawn : MonoBehaviour
 		{
 			// The enemy is created in Awake, so it already exists when GamePlay.Start looks for
 			// Enemy-tagged objects.
-			t = Instantiate(_enemyPrefab, spawnPoint.position, spawnPoint.rotation);
+			enemy = Instantiate(_enemyPrefab, spawnPoint.position, spawnPoint.rotation);
 		}
 	}
 
 	/// <summary>
-	/// Needs _enemyPrefab to have been set at Awake, since t is only created then.
+	/// Needs _enemyPrefab to have been set at Awake, since the enemy is only created then.
 	/// </summary>
 	public void StartLevel()
 	{
-		if (t.GetComponent<Invector.vCharacterController.AI.v_AIController>())
+		if (enemy.GetComponent<Invector.vCharacterController.AI.v_AIController>())
 		{
-			t.GetComponent<Invector.vCharacterController.AI.v_AIController>().passiveToDamage = false;
-			t.GetComponent<Invector.vCharacterController.AI.v_AIController>().agressiveAtFirstSight = true;
+			enemy.GetComponent<Invector.vCharacterController.AI.v_AIController>().passiveToDamage = false;
+			enemy.GetComponent<Invector.vCharacterController.AI.v_AIController>().agressiveAtFirstSight = true;
 		}
-		else if (t.GetComponent<Emerald_AI>())
+		else if (enemy.GetComponent<Emerald_AI>())
 		{
-			t.GetComponent<Emerald_AI>().enabled = true;
+			enemy.GetComponent<Emerald_AI>().enabled = true;
 		}
 	}
 }
