@@ -39,7 +39,7 @@ public class GamePlay : MonoBehaviour
 	bool isComplete;
 
 	int _totalScore;
-	int _totalEneimes;
+	int _totalEnemies;
 	public static int _lvlScore;
 	/// <summary>
 	/// Static, so it is reset in Start each time the scene loads.
@@ -142,7 +142,7 @@ public class GamePlay : MonoBehaviour
 		_countEnemies = _lvlScore = 0;
 
 		_enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		_totalEneimes = _enemies.Length;
+		_totalEnemies = _enemies.Length;
 		// Each enemy's death is counted once towards completing the level.
 		for (int i = 0; i < _enemies.Length; i++)
 		{
@@ -156,7 +156,7 @@ public class GamePlay : MonoBehaviour
 	{
 		// isComplete ensures ILevelUp starts only once. With no Enemy-tagged objects the total is
 		// 0, so the level completes immediately.
-		if (_countEnemies >= _totalEneimes && !isComplete)
+		if (_countEnemies >= _totalEnemies && !isComplete)
 		{
 			print("Level complete");
 			isComplete = true;
@@ -193,9 +193,9 @@ public class GamePlay : MonoBehaviour
 		// Every third level awards 1 or 2 skill points.
 		if (levelNo % 3 == 0 && levelNo != 1)
 		{
-			int temp = Random.Range(1, 3);
-			PlayerPrefs.SetInt("SkillPoints", PlayerPrefs.GetInt("SkillPoints") + temp);
-			txt_skillPoints.text = temp.ToString();
+			int skillPoints = Random.Range(1, 3);
+			PlayerPrefs.SetInt("SkillPoints", PlayerPrefs.GetInt("SkillPoints") + skillPoints);
+			txt_skillPoints.text = skillPoints.ToString();
 		}
 		else
 		{
@@ -355,7 +355,7 @@ public class GamePlay : MonoBehaviour
 		}
 		else
 		{
-			txt_enemyAmount.text = _totalEneimes.ToString();
+			txt_enemyAmount.text = _totalEnemies.ToString();
 
 			// Non-boss levels need at least one Enemy-tagged object here.
 			if (_enemies[0].GetComponent<EnemyLevel>())
