@@ -156,14 +156,14 @@ public class InAppPurchase : MonoBehaviour
     public void ChangeShield(int shieldId)
     {
         PlaySound();
-        GameObject[] inAppShileds = Players[selectedplayer].GetComponent<InAppPlayer>().Shields;
+        GameObject[] inAppShields = Players[selectedplayer].GetComponent<InAppPlayer>().Shields;
 
-        for (int i = 0; i < inAppShileds.Length; i++)
+        for (int i = 0; i < inAppShields.Length; i++)
         {
-            inAppShileds[i].SetActive(false);
+            inAppShields[i].SetActive(false);
         }
 
-        inAppShileds[shieldId].SetActive(true);
+        inAppShields[shieldId].SetActive(true);
         shieldIndex = shieldId;
         CheckIfShieldPurchased();
     }
