@@ -73,9 +73,8 @@ public class PlayerController : MonoBehaviour
         shields[GlobalValue.ShieldIndex].GetComponentInParent<vMeleeWeapon>().defenseRate = GlobalValue.ShieldDefenceRate;
         shields[GlobalValue.ShieldIndex].GetComponentInParent<vMeleeWeapon>().defenseRange = GlobalValue.ShieldDefenceRange;
 
-        int defatkesin = PlayerPrefs.GetInt("DefaultAttacks");
         // Grants one of each combo attack only the first time, recorded by DefaultAttacks.
-        if (defatkesin != 1)
+        if (PlayerPrefs.GetInt("DefaultAttacks") != 1)
         {
             GlobalValue.ComboAtk1 = 1;
             GlobalValue.ComboAtk2 = 1;
