@@ -172,9 +172,9 @@ public class TutorialManager : MonoBehaviour
 	{
 		Message = s;
 		txtIns.text = string.Empty;
-		foreach (char S1 in Message.ToCharArray())
+		foreach (char letter in Message.ToCharArray())
 		{
-			txtIns.text += S1;
+			txtIns.text += letter;
 			// Each character takes 0.04 s, so a 50-character tip types in about 2 s.
 			yield return new WaitForSeconds(0.04f);
 		}
